@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+
+public class Vehicle_Hit : MonoBehaviour {
+	void OnEnable(){
+		AddForce();
+	}
+
+	void Update () {
+
+	}
+	/// <summary>
+	/// Hands the object to physics at once and moves it to layer 23. After 5 s its collider is
+	/// disabled and its Rigidbody removed.
+	/// </summary>
+	void AddForce () {
+		GetComponent<Rigidbody>().isKinematic = false;
+		StartCoroutine ("WaitToDeactivate", this.gameObject);
+		this.gameObject.layer = 23;
+	}
+
+	IEnumerator WaitToDeactivate (GameObject Street_Light){
+		yield return new WaitForSeconds (5);
+		Street_Light.gameObject.GetComponent<Collider>().enabled = false;
+		Destroy (Street_Light.gameObject.GetComponent<Rigidbody>());
+	}
+
+}
