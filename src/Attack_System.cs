@@ -238,6 +238,22 @@ public class Attack_System : MonoBehaviour {
 	}
 
 	public void Bat_Only(){
+		// Arms the weapon named as Attack_Sprite knows the bat; with none, the hands stay empty.
+		CurrentIndex = WeaponsInHand.FindIndex (w => w.name == "Baseball bat");
+		CurrentWeapon = CurrentIndex != -1 ? WeaponsInHand [CurrentIndex] : null;
+
+		for (int i = 0; i < WeaponsInHand.Count; i++) {
+			WeaponsHandlers [i].SetActive (false);
+			WeaponsInHand [i].SetActive (false);
+		}
+		if (CurrentIndex != -1) {
+			WeaponsHandlers [CurrentIndex].SetActive (true);
+			WeaponsInHand [CurrentIndex].SetActive (true);
+		}
+
+		NoWeapon ();
+		meleeManager.UpdateHandler ();
+		SetWeaponCharacterstics ();
 	}
 
 	public void Gun_Only(){

@@ -24,13 +24,12 @@ public class AutoObject : MonoBehaviour {
 		yield return new WaitForSeconds(Time);
 
 		if (Object != null) {
-            // Active on always switches Object on; otherwise DeActivate is the state written, so
-            // Active false with DeActivate true still turns it on.
+            // Active on always switches Object on; otherwise DeActivate set switches it off.
             if (Active) {
                 Object.SetActive(Active);
             }
-            else {
-                Object.SetActive(DeActivate);
+            else if (DeActivate) {
+                Object.SetActive(false);
             }
 		}
 

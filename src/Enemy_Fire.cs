@@ -30,6 +30,10 @@ public class Enemy_Fire : MonoBehaviour
     {
         EnemiesInRange.Clear();
         Enemies_Pos.Clear();
+        Player = GameManager._Player;
+        Companion = GameManager._Companion;
+        if (Player != null) { EnemiesInRange.Add(Player); }
+        if (Companion != null) { EnemiesInRange.Add(Companion); }
 
         for (int i = 0; i < EnemiesInRange.Count; i++)
         {

@@ -295,6 +295,10 @@ public class GameManager : MonoBehaviour
         {
             Activate_On_Car[i].SetActive(true);
         }
+        for (int i = 0; i < DeActivate_On_Car.Length; i++)
+        {
+            DeActivate_On_Car[i].SetActive(false);
+        }
         // Starts the FixedUpdate speed check that shows the exit button.
         Check_Car_Speed = true;
 
@@ -365,7 +369,6 @@ public class GameManager : MonoBehaviour
         {
             Activate_On_Car[i].SetActive(false);
         }
-        // DeActivate_On_Car is never touched on entry; this only turns those objects on.
         for(int i=0; i<DeActivate_On_Car.Length; i++)
         {
             DeActivate_On_Car[i].SetActive(true);

@@ -122,7 +122,8 @@ public class HomeButtonControllers : MonoBehaviour {
 		FadeObject.GetComponent<EasyTween> ().OpenCloseObjectAnimation ();
 		yield return new WaitForSeconds (5f);
 
-		SceneManager.LoadScene (LevelIndex);
+		async = SceneManager.LoadSceneAsync (LevelIndex);
+		bartrue = true;
 	}
 
 }

@@ -12,9 +12,15 @@ public class MainMenuAnim : MonoBehaviour {
 	/// panel must carry this component.
 	/// </summary>
 	public void MainMenuOpenAnim () {
+		for (int i = 0; i < MainMenuItems.Length; i++) {
+			MainMenuItems [i].GetComponent<EasyTween> ().OpenCloseObjectAnimation ();
+		}
 	}
 
 	public void MainMenuCloseAnim () {
+		for (int i = 0; i < MainMenuItems.Length; i++) {
+			MainMenuItems [i].GetComponent<EasyTween> ().OpenCloseObjectAnimation ();
+		}
 	}
 
 }

@@ -57,6 +57,11 @@ public class UIController : MonoBehaviour {
         {
             Btn_LevelStart();
         }
+        if (bartrue && async != null)
+        {
+            AsyncProgress.text = ((int)(async.progress * 100)) + "%";
+            AsyncImage.fillAmount = async.progress;
+        }
 	}
 
     public void ActivateFade()
@@ -157,7 +162,7 @@ public class UIController : MonoBehaviour {
     public void Btn_LevelSelect()
     {
         GameManager.ClickSound();
-        // Time scale is not reset here, unlike the other load buttons.
+        Time.timeScale = 1f;
         bartrue = true;
         Level_Load.SetActive(true);
         GameManager.MenuScreen = "LevelSelect";
@@ -242,10 +247,12 @@ public class UIController : MonoBehaviour {
         {
            
             Btn_Crouch.GetComponent<Image>().sprite = Stand;
+            GameManager.IsCrouch = true;
         }
         else if(Btn_Crouch.GetComponent<Image>().sprite == Stand)
         {
             Btn_Crouch.GetComponent<Image>().sprite = Crouch;
+            GameManager.IsCrouch = false;
         }
     }
 
