@@ -2,6 +2,7 @@
 // the melee weapon bookkeeping that the scripts read. No movement or animation logic.
 using UnityEngine;
 
+[System.Serializable]
 public class Damage
 {
     public int value;

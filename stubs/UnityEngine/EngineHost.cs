@@ -191,6 +191,23 @@ namespace UnityEngine
             objects.Remove(g);
         }
 
+        /// <summary>Gives a new script's serialized fields the values the engine's serializer gives them:
+        /// empty arrays, lists and strings, and new instances of serializable classes.</summary>
+        internal static void Serialize(Component c)
+        {
+            if (c.GetType().Assembly == typeof(Object).Assembly) return;
+            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.GetValue(c) != null || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) || Attribute.IsDefined(ft, typeof(SerializableAttribute)) && ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                }
+        }
+
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             var source = original is Component oc ? oc.gameObject : (GameObject)original;

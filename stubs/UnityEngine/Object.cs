@@ -67,6 +67,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type);
             c.name = name;
+            EngineHost.Serialize(c);
             Attach(c);
             EngineHost.Sync(this);
             return c;
