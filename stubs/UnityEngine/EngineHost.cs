@@ -71,7 +71,9 @@ namespace UnityEngine
             foreach (var c in coroutines.Where(c => c.waitFor is WaitForEndOfFrame).ToList()) Resume(c);
 
             foreach (var d in destroyQueue.Where(d => d.at <= Time.time).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
-            if (pendingLoad != null) { var op = pendingLoad; pendingLoad = null; Load(op); }
+            // An async load reports 0.9 at the end of the frame it was asked in and happens a frame later.
+            if (pendingLoad != null && pendingLoad.async && pendingLoad.progress < 0.9f) pendingLoad.progress = 0.9f;
+            else if (pendingLoad != null) { var op = pendingLoad; pendingLoad = null; Load(op); }
         }
 
         /// <summary>Clears the whole engine state between runs.</summary>

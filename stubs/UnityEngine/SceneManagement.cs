@@ -15,8 +15,9 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() { return EngineHost.activeScene; }
 
-        public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
-        public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
+        public static void LoadScene(int sceneBuildIndex) { Immediate(LoadSceneAsync(sceneBuildIndex)); }
+        public static void LoadScene(string sceneName) { Immediate(LoadSceneAsync(sceneName)); }
+        static void Immediate(AsyncOperation op) { if (op != null) op.async = false; }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
@@ -25,7 +26,12 @@ namespace UnityEngine.SceneManagement
             return LoadSceneAsync(index, mode);
         }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return EngineHost.pendingLoad = Request(sceneBuildIndex) ?? EngineHost.pendingLoad; }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
+        {
+            var op = Request(sceneBuildIndex);
+            if (op != null) EngineHost.pendingLoad = op;
+            return op;
+        }
 
         internal static AsyncOperation Request(int index)
         {
@@ -40,6 +46,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal int sceneIndex;
+        internal bool async = true;
         public float progress { get; internal set; }
         public bool isDone { get { return progress >= 1f; } }
     }
