@@ -22,6 +22,9 @@ namespace UnityEngine
         internal static Scene activeScene = new Scene { name = "", buildIndex = -1 };
         internal static AsyncOperation pendingLoad;
         internal static int frame;
+        static double scaledTime, unscaledTime;
+        // Waits end within this margin, so that a wait of whole frames takes exactly those frames.
+        const float Margin = 1e-4f;
         static List<GameObject> building;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -56,8 +59,10 @@ namespace UnityEngine
             frame++;
             keysDown.Clear(); keysDown.UnionWith(keysPressed); keysPressed.Clear();
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
-            Time.unscaledTime += FrameTime;
+            scaledTime += (double)FrameTime * Time.timeScale;
+            unscaledTime += FrameTime;
+            Time.time = (float)scaledTime;
+            Time.unscaledTime = (float)unscaledTime;
 
             foreach (var b in Behaviours().Where(b => !b.started)) { b.started = true; Call(b, "Start", null); }
             if (Time.timeScale > 0)
@@ -66,11 +71,11 @@ namespace UnityEngine
                 Physics.Step(FrameTime * Time.timeScale);
             }
             foreach (var b in Behaviours().Where(b => b.started)) Call(b, "Update", null);
-            foreach (var c in coroutines.Where(c => c.frame < frame && (c.waitFor == null || (c.waitFor is WaitForSeconds && Time.time >= c.until))).ToList()) Resume(c);
+            foreach (var c in coroutines.Where(c => c.frame < frame && (c.waitFor == null || (c.waitFor is WaitForSeconds && Time.time + Margin >= c.until))).ToList()) Resume(c);
             foreach (var b in Behaviours().Where(b => b.started)) Call(b, "LateUpdate", null);
             foreach (var c in coroutines.Where(c => c.waitFor is WaitForEndOfFrame).ToList()) Resume(c);
 
-            foreach (var d in destroyQueue.Where(d => d.at <= Time.time).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
+            foreach (var d in destroyQueue.Where(d => d.at <= Time.time + Margin).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
             // An async load reports 0.9 at the end of the frame it was asked in and happens a frame later.
             if (pendingLoad != null && pendingLoad.async && pendingLoad.progress < 0.9f) pendingLoad.progress = 0.9f;
             else if (pendingLoad != null) { var op = pendingLoad; pendingLoad = null; Load(op); }
@@ -82,7 +87,7 @@ namespace UnityEngine
             foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); destroyQueue.Clear(); scenes.Clear(); keysDown.Clear(); keysPressed.Clear();
             activeScene = new Scene { name = "", buildIndex = -1 };
-            pendingLoad = null; building = null; frame = 0;
+            pendingLoad = null; building = null; frame = 0; scaledTime = unscaledTime = 0;
             Time.time = Time.unscaledTime = Time.deltaTime = 0f; Time.timeScale = 1f;
             PlayerPrefs.DeleteAll(); Physics.Clear(); Gizmos.Clear(); Application.lastURL = null; Random.InitState(0);
         }

@@ -115,7 +115,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider a = live[i], b = live[j];
-                    if (a.gameObject == b.gameObject || !Overlap(a, b)) continue;
+                    var body = a.attachedRigidbody;
+                    if (a.gameObject == b.gameObject || body != null && body == b.attachedRigidbody || !Overlap(a, b)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && !Dynamic(a) && !Dynamic(b)) continue;
                     now.Add((a, b));
