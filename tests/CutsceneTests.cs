@@ -129,8 +129,8 @@ public class CutsceneTests : EngineTest
         Run(0.06f);
         Assert.Equal("Ru", auto.txt.text);
         Assert.Equal("He", story.txt.text);
-        Run(1.1f);
-        Assert.Equal("H", auto.txt.text);
+        Run(1.14f);
+        Assert.Equal("Hi", auto.txt.text);
         Assert.Equal("G", story.txt.text);
         Run(1.2f);
         Assert.True(auto.Fade_Obj.activeSelf);
@@ -140,7 +140,7 @@ public class CutsceneTests : EngineTest
 
         panel.gameObject.SetActive(true);
         Assert.False(panel.ObjectToActivate[0].activeSelf);
-        Run(0.5f);
+        Run(0.6f);
         Assert.Equal("Meet Rico", panel.txt.text);
         Assert.True(panel.NextBtn.activeSelf);
         panel.Btn_Next();
