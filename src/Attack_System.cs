@@ -238,22 +238,12 @@ public class Attack_System : MonoBehaviour {
 	}
 
 	public void Bat_Only(){
-		// Arms the weapon named as Attack_Sprite knows the bat; with none, the hands stay empty.
-		CurrentIndex = WeaponsInHand.FindIndex (w => w.name == "Baseball bat");
-		CurrentWeapon = CurrentIndex != -1 ? WeaponsInHand [CurrentIndex] : null;
-
-		for (int i = 0; i < WeaponsInHand.Count; i++) {
-			WeaponsHandlers [i].SetActive (false);
-			WeaponsInHand [i].SetActive (false);
+		// Steps the weapon cycle from bare fists to the weapon Attack_Sprite knows as the bat.
+		Punch_Only ();
+		int bat = WeaponsInHand.FindIndex (w => w.name == "Baseball bat");
+		for (int i = 0; i <= bat; i++) {
+			ChangeWeapon ();
 		}
-		if (CurrentIndex != -1) {
-			WeaponsHandlers [CurrentIndex].SetActive (true);
-			WeaponsInHand [CurrentIndex].SetActive (true);
-		}
-
-		NoWeapon ();
-		meleeManager.UpdateHandler ();
-		SetWeaponCharacterstics ();
 	}
 
 	public void Gun_Only(){

@@ -57,7 +57,7 @@ public class UIController : MonoBehaviour {
         {
             Btn_LevelStart();
         }
-        if (bartrue && async != null)
+        if (bartrue)
         {
             AsyncProgress.text = ((int)(async.progress * 100)) + "%";
             AsyncImage.fillAmount = async.progress;

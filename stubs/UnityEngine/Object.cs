@@ -84,7 +84,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
@@ -147,7 +146,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { EngineHost.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { EngineHost.coroutines.RemoveAll(c => c.owner == this && c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineHost.coroutines.Remove(routine); }
     }
 
     public sealed class Coroutine

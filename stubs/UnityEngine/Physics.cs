@@ -66,7 +66,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get { return collider.gameObject; } }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit

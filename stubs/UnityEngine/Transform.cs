@@ -34,8 +34,6 @@ namespace UnityEngine
             localPosition = like.localPosition; localRotation = like.localRotation; localScale = like.localScale;
         }
 
-        public int childCount { get { return children.Count; } }
-
         public Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }
 
         public Vector3 position
@@ -55,8 +53,7 @@ namespace UnityEngine
             set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
         }
 
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 localEulerAngles { set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
@@ -67,7 +64,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         public Transform FindChild(string name) { return children.FirstOrDefault(c => c.gameObject.name == name); }
-        public Transform Find(string name) { return FindChild(name); }
 
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
