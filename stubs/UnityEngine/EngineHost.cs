@@ -178,7 +178,7 @@ namespace UnityEngine
             }
             else if (obj is Component c && !(c is Transform))
             {
-                if (c is MonoBehaviour b) { if (b.on) { b.on = false; Call(b, "OnDisable", null); } if (b.awoken) Call(b, "OnDestroy", null); coroutines.RemoveAll(x => x.owner == b); }
+                if (c is MonoBehaviour b) Retire(b);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
@@ -186,16 +186,18 @@ namespace UnityEngine
 
         static void Retire(GameObject g)
         {
-            foreach (var b in g.GetComponents<MonoBehaviour>())
-            {
-                if (b.on) { b.on = false; Call(b, "OnDisable", null); }
-                if (b.awoken) Call(b, "OnDestroy", null);
-                coroutines.RemoveAll(x => x.owner == b);
-            }
+            foreach (var b in g.GetComponents<MonoBehaviour>()) Retire(b);
             foreach (var child in g.transform.children.ToList()) Retire(child.gameObject);
             g.destroyed = true;
             foreach (var c in g.components) c.destroyed = true;
             objects.Remove(g);
+        }
+
+        static void Retire(MonoBehaviour b)
+        {
+            if (b.on) { b.on = false; Call(b, "OnDisable", null); }
+            if (b.awoken) Call(b, "OnDestroy", null);
+            coroutines.RemoveAll(x => x.owner == b);
         }
 
         /// <summary>Gives a new script's serialized fields the values the engine's serializer gives them:
@@ -224,7 +226,7 @@ namespace UnityEngine
                 CopyFields(pair.Key, pair.Value, map);
             copy.transform.localPosition = position ?? source.transform.position;
             copy.transform.localRotation = rotation ?? source.transform.rotation;
-            foreach (var g in map.Values.OfType<GameObject>()) Sync(g);
+            Sync(copy);
             return original is Component ? map[original] : copy;
         }
 
