@@ -137,8 +137,8 @@ public class Attack_System : MonoBehaviour {
 	}
 
 	public void Shoot(){
-		// Muzzle is assigned only in ChangeWeapon, so a weapon with a Muzzle_Flash child must have
-		// been selected before this runs.
+		// Muzzle is assigned in ChangeWeapon and Gun_Only, so a weapon with a Muzzle_Flash child
+		// must have been selected before this runs.
 		Muzzle.SetActive (true);
 			GameManager.FireSound (.8f);
 			// Uses the target from the last GetNearestEnemy call, which Shoot does not refresh. A
@@ -258,6 +258,9 @@ public class Attack_System : MonoBehaviour {
 		if (CurrentIndex != -1) {
 			WeaponsHandlers [CurrentIndex].SetActive (true);
 			WeaponsInHand [CurrentIndex].SetActive (true);
+		}
+		if (CurrentWeapon.transform.FindChild ("Muzzle_Flash")) {
+			Muzzle = CurrentWeapon.transform.FindChild ("Muzzle_Flash").gameObject;
 		}
 
 		NoWeapon ();

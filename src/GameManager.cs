@@ -74,6 +74,7 @@ public class GameManager : MonoBehaviour
         SM = soundmanger;
 
         Run_ = false;
+        IsCrouch = false;
         GameOver = false;
         AllowMovement = true;
 

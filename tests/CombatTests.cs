@@ -141,10 +141,14 @@ public class CombatTests : EngineTest
             enemy = Enemy(new Vector3(0, 0, 6));
             Attack.Bullet = Make("Bullet");
             Attack.Origin = Make("Origin", Player).transform;
+            var armory = Box(Make("Armory"), 1, true).gameObject.AddComponent<TriggerSystem>();
+            armory.Tag = "Player";
+            armory.Activate_Gun = true;
         });
         Scenes.UC.Fire();
         Assert.True(Player.GetComponent<Animator>().GetBool("Revolver"));
-        Scenes.UC.ChanageWeapon();
+        EngineHost.Frame();
+        Assert.True(gun.activeSelf);
         Attack.EnemiesInRange.Add(enemy);
         Scenes.UC.Btn_Attack();
         Player.SendMessage("Shoot");

@@ -200,6 +200,11 @@ public class LevelFlowTests : EngineTest
         Assert.Equal(v_AIMotor.AIStates.Chase, ai.currentState);
         EngineHost.Frame();
         Assert.False(UC.Txt_Crouch.activeSelf);
+
+        UC.Crouch_Toggle();
+        UC.Btn_Restart();
+        Run(0.1f);
+        Assert.False(GameManager.IsCrouch);
     }
 
     [Fact]
