@@ -105,6 +105,7 @@ public class AI_VehicleSpeed : MonoBehaviour {
             // Player_Orignal_Speed stays at 0 until the player's car has entered once. With 0, the
             // changes would give -10 and +10.
             v_Func.ChangeSpeed(Player_Orignal_Speed);
+            StopAllCoroutines();
             
             //Start the Coroutine that will change speed based on random chances
             StartCoroutine(Random_Speed());
@@ -116,6 +117,7 @@ public class AI_VehicleSpeed : MonoBehaviour {
     {
         if (col.gameObject.tag == "Player_Car")
         {
+            StopAllCoroutines();
             v_Func.ChangeSpeed(Player_Orignal_Speed);
         }
     }

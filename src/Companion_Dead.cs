@@ -6,9 +6,10 @@ using UnityEngine;
 public class Companion_Dead : MonoBehaviour
 {
     /// <summary>
-    /// Static, so the count carries across scene loads and is shared by every instance.
+    /// Static, so the count is shared by every instance; GameManager.Awake clears it when a level
+    /// starts.
     /// </summary>
-    static int NoOfCompanionDead;
+    public static int NoOfCompanionDead;
     private static int CompanionCount = 8;
     public GameObject InGame;
 

@@ -15,8 +15,8 @@ public class CutSceneStory : MonoBehaviour {
     public Text txt;
 
     /// <summary>
-    /// Never reset, so enabling this again continues from the next string. Once every string has
-    /// played, the next enable goes past the end of Story.
+    /// Enabling this again continues from the next string; once every string has played, it starts
+    /// over.
     /// </summary>
     int CurrentIndex;
 
@@ -58,6 +58,7 @@ public class CutSceneStory : MonoBehaviour {
         }
         else
         {
+            CurrentIndex = 0;
             for (int i = 0; i < ObjectsToActivate.Length; i++)
             {
                 ObjectsToActivate[i].SetActive(true);

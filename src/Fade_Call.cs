@@ -31,7 +31,7 @@ public class Fade_Call : MonoBehaviour
         if (Change_Instructions)
         {
             GameManager.Change_Task(Text_Instruction);
-            Change_Instructions = true;
+            Change_Instructions = false;
         }
     }
     void Update ()

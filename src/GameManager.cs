@@ -67,6 +67,7 @@ public class GameManager : MonoBehaviour
     {
         // Statics survive scene loads, so per-level state is reset here each time a level starts.
         EnemiesKilled = 0;
+        Companion_Dead.NoOfCompanionDead = 0;
 
         // A level without a companion keeps the previous level's static reference.
         if (Companion != null) { _Companion = Companion; }

@@ -60,7 +60,7 @@ public class Gang_Firing : MonoBehaviour {
         {
             isFiring = false;
             animator.SetBool("Fire", false);
-            StopCoroutine(WaitForIdle());            
+            StopAllCoroutines();
         }
     }
 
@@ -152,7 +152,7 @@ public class Gang_Firing : MonoBehaviour {
         {
             GameManager.AKSound(0.5f);
 
-            if (Physics.Raycast(Origin.transform.position, AI_Dir, out R_Hit))
+            if (Physics.Raycast(Origin.transform.position, AI_Dir, out R_Hit, Fire_Range))
             {
                 if (DebugRay)
                     Debug.DrawRay(Origin.transform.position, AI_Dir, Color.green);
@@ -185,7 +185,7 @@ public class Gang_Firing : MonoBehaviour {
         else if (CharacterType == Character_Type.Companion)
         {
             GameManager.AKSound(0.5f);
-            if (Physics.Raycast(Origin.transform.position, AI_Dir, out R_Hit))
+            if (Physics.Raycast(Origin.transform.position, AI_Dir, out R_Hit, Fire_Range))
             {
                 if (DebugRay)
                     Debug.DrawRay(Origin.transform.position, AI_Dir, Color.green);
@@ -200,7 +200,7 @@ public class Gang_Firing : MonoBehaviour {
         else if (CharacterType == Character_Type.Player)
         {
             GameManager.AKSound(0.8f);
-            if (Physics.Raycast(Origin.transform.position, AI_Dir, out R_Hit))
+            if (Physics.Raycast(Origin.transform.position, AI_Dir, out R_Hit, Fire_Range))
             {
                 if (DebugRay)
                     Debug.DrawRay(Origin.transform.position, AI_Dir, Color.green);

@@ -56,8 +56,8 @@ public class In_Game_Instructions : MonoBehaviour
         if (CurrentIndex < Story.Length)
         {
             txt.text = string.Empty;
-            StartCoroutine("PlayText");
             NextBtn.SetActive(false);
+            StartCoroutine("PlayText");
         }
         else
         {

@@ -27,6 +27,7 @@ public class Instructions : MonoBehaviour
         ObjectToActivate = UC.GM.Activate_OnStart;
         ObjectToDeActivate = UC.GM.DeActivate_OnStart;
         Story = UC.GM.Dialouges_Story;
+        CurrentIndex = 0;
 
         for (int i = 0; i < ObjectToActivate.Length; i++)
         {
@@ -51,8 +52,8 @@ public class Instructions : MonoBehaviour
         if (CurrentIndex < Story.Length)
         {
             txt.text = string.Empty;
-            StartCoroutine("PlayText");
             NextBtn.SetActive(false);
+            StartCoroutine("PlayText");
         }
         else
         {

@@ -81,11 +81,11 @@ public class SAICSkidmarks : MonoBehaviour
 
 			curSection.tangent = new Vector4 (xdir.x, xdir.y, xdir.z, 1.0f);
 			// The first section of a trail has no direction of its own, so it takes this section's
-			// tangent and edge points.
+			// tangent for its edge points.
 			if (lastSection.lastIndex == -1) {
 				lastSection.tangent = curSection.tangent;
-				lastSection.posl = curSection.pos + xdir * markWidth * 0.5f;
-				lastSection.posr = curSection.pos - xdir * markWidth * 0.5f;
+				lastSection.posl = lastSection.pos + xdir * markWidth * 0.5f;
+				lastSection.posr = lastSection.pos - xdir * markWidth * 0.5f;
 			}
 		}
 		

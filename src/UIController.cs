@@ -52,8 +52,8 @@ public class UIController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-       // Return triggers level start from any state, even after the start panel has closed.
-       if(Input.GetKeyDown(KeyCode.Return))
+       // Return triggers level start only while the start panel is open.
+       if(Input.GetKeyDown(KeyCode.Return) && Level_Start.activeSelf)
         {
             Btn_LevelStart();
         }

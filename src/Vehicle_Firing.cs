@@ -120,6 +120,7 @@ public class Vehicle_Firing : MonoBehaviour {
                     else if (!_Hit.GetComponent<Vehicle_Firing>().isDead)
                     {
                         _Hit.GetComponent<Vehicle_Firing>().Dead();
+                        EnemiesInRange.Remove(_Hit);
                     }
                 }
             }

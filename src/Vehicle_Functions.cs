@@ -285,7 +285,7 @@ public class Vehicle_Functions : MonoBehaviour
         rigidbody.angularDrag = 1f;
 
         //Start increase drag
-        StartCoroutine(Increase_Drag());
+        StartCoroutine("Increase_Drag");
     }
 
 
@@ -310,6 +310,7 @@ public class Vehicle_Functions : MonoBehaviour
         WPT.enabled = true;
         C_Control.enabled = true;
         C_AI.enabled = true;
+        StopCoroutine("Increase_Drag");
         // These values undo the angular drag and the drag ramp from Stop_Car, so the car can pick
         // up speed again.
         rigidbody.angularDrag = 0.03f;

@@ -190,6 +190,13 @@ public class CombatTests : EngineTest
         EngineHost.Frame();
         Assert.Contains(Player, enemy.EnemiesInRange);
         Assert.True(enemy.GetComponent<Animator>().GetBool("Fire"));
+        Run(3.5f);
+        enemy.transform.position *= 100;
+        EngineHost.Frame();
+        enemy.transform.position /= 100;
+        EngineHost.Frame();
+        Run(0.6f);
+        Assert.True(enemy.GetComponent<Animator>().GetBool("Fire"));
 
         var health = Player.GetComponent<vTopDownController>();
         companion.transform.position = new Vector3(-50, 0, 0);
@@ -221,7 +228,7 @@ public class CombatTests : EngineTest
             companion = Shooter("Rico", Gang_Firing.Character_Type.Companion, new Vector3(5, 0, 5), "CompanionAI");
             companion.gameObject.AddComponent<Companion_Dead>().InGame = Make("UI");
         });
-        typeof(Companion_Dead).GetField("NoOfCompanionDead", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 7);
+        Companion_Dead.NoOfCompanionDead = 7;
         EngineHost.Frame();
         enemy.SendMessage("Shoot");
         enemy.SendMessage("Shoot");
@@ -298,7 +305,8 @@ public class CombatTests : EngineTest
     [Fact]
     public void EighthDeadCompanionFailsTheLevel()
     {
-        typeof(Companion_Dead).GetField("NoOfCompanionDead", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
+        Companion_Dead.NoOfCompanionDead = 7;
+        StartLevel();
         Companion_Dead companion = null;
         Build(() => { companion = Add<Companion_Dead>("Rico"); companion.InGame = Make("InGame"); });
         for (int i = 0; i < 7; i++) companion.CompanionDead();

@@ -36,6 +36,10 @@ public class LevelFlowTests : EngineTest
         instructions.Btn_Next();
         Assert.True(UC.InGame.activeSelf);
         Assert.False(UC.Dialogues.activeSelf);
+        Scenes.GM.Dialouges_Story = new[] { "Hi" };
+        UC.Dialogues.SetActive(true);
+        Run(0.2f);
+        Assert.Equal("Hi", instructions.txt.text);
     }
 
     [Fact]

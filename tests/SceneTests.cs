@@ -28,7 +28,7 @@ public class SceneTests : EngineTest
         var mesh = marks.GetComponent<MeshFilter>().mesh;
         Assert.Equal(4, mesh.vertices.Length);
         Assert.Equal(new[] { 0, 2, 1, 2, 3, 1 }, mesh.triangles);
-        Assert.Equal(new Vector3(-0.1375f, 0.02f, 1), mesh.vertices[0]);
+        Assert.Equal(new Vector3(-0.1375f, 0.02f, 0), mesh.vertices[0]);
         Assert.Equal(new Vector3(0.1375f, 0.02f, 1), mesh.vertices[3]);
         Assert.Equal(1f, mesh.colors[3].a);
 

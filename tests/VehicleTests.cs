@@ -128,6 +128,8 @@ public class VehicleTests : EngineTest
         traffic.transform.position = Vector3.zero;
         EngineHost.Frame();
         Assert.Equal(Vehicle_Functions.CarState.Moving, car.CurrentState);
+        Run(1.2f);
+        Assert.Equal(0.1f, car.GetComponent<Rigidbody>().drag);
     }
 
     GameObject gate, maria, hidden;
@@ -249,6 +251,8 @@ public class VehicleTests : EngineTest
         player.transform.position = new Vector3(50, 0, 0);
         EngineHost.Frame();
         Assert.Equal(50f, speed.MaximumSpeed);
+        Run(7.1f);
+        Assert.Equal(50f, speed.MaximumSpeed);
     }
 
     static Car_Distance_Calculator Distance()
@@ -329,7 +333,7 @@ public class VehicleTests : EngineTest
     public void VehicleShotsKillOrDamageTheirTargetsAndTheFireButtonToggles()
     {
         StartLevel();
-        Vehicle_Firing player = null, enemy = null;
+        Vehicle_Firing player = null, enemy = null, thug = null;
         Vehicle_Functions enemyCar = null, playerCar = null;
         Build(() =>
         {
@@ -353,6 +357,10 @@ public class VehicleTests : EngineTest
             enemy.LayerToIgnore = -1;
             Box(Make("Vision", enemy.gameObject), 50, true).gameObject.AddComponent<Car_Enemies_Vision>();
             enemy.transform.position = new Vector3(0, 0, 10);
+            thug = Make("Thug").AddComponent<Vehicle_Firing>();
+            thug.gameObject.AddComponent<Animator>();
+            Box(thug.gameObject, 1, false, "Enemy_Car").gameObject.AddComponent<CapsuleCollider>();
+            thug.transform.position = new Vector3(0, 5, 5);
         });
         Scenes.GM.Player_In_Car = player.gameObject;
         EngineHost.Frame();
@@ -371,6 +379,15 @@ public class VehicleTests : EngineTest
         enemy.SendMessage("Shoot");
         Assert.Equal(Vector3.forward * -1f, enemy.transform.forward);
         Assert.Equal(90, playerCar.CarHealth);
+
+        player.TagToDetect = "Enemy_Car";
+        player.PlayerEnter(thug.GetComponent<Collider>());
+        EngineHost.Frame();
+        player.LayerToIgnore = -1;
+        player.SendMessage("Shoot");
+        Assert.True(thug.isDead);
+        EngineHost.Frame();
+        Assert.False(player.GetComponent<Animator>().GetBool("Fire"));
     }
 
     static Vehicle_Firing Instantiate(Vehicle_Firing original, GameObject parent)

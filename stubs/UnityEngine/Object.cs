@@ -146,6 +146,7 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { EngineHost.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { EngineHost.coroutines.RemoveAll(c => c.owner == this && c.routine == routine); }
+        public void StopAllCoroutines() { EngineHost.coroutines.RemoveAll(c => c.owner == this); }
     }
 
     public sealed class Coroutine
