@@ -30,13 +30,10 @@ public class Street_Light : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// The parameter is the object that hit the trigger, not this light.
-    /// </summary>
-    IEnumerator WaitToDeactivate(GameObject Street_Light)
+    IEnumerator WaitToDeactivate(GameObject HitObject)
     {
         yield return new WaitForSeconds(5f);
-        Street_Light.gameObject.GetComponent<Collider>().enabled = false;
-        Destroy(Street_Light.gameObject.GetComponent<Rigidbody>());
+        HitObject.GetComponent<Collider>().enabled = false;
+        Destroy(HitObject.GetComponent<Rigidbody>());
     }
 }

@@ -19,10 +19,10 @@ public class Vehicle_Hit : MonoBehaviour {
 		this.gameObject.layer = 23;
 	}
 
-	IEnumerator WaitToDeactivate (GameObject Street_Light){
+	IEnumerator WaitToDeactivate (GameObject HitObject){
 		yield return new WaitForSeconds (5);
-		Street_Light.gameObject.GetComponent<Collider>().enabled = false;
-		Destroy (Street_Light.gameObject.GetComponent<Rigidbody>());
+		HitObject.GetComponent<Collider>().enabled = false;
+		Destroy (HitObject.GetComponent<Rigidbody>());
 	}
 
 }
