@@ -26,7 +26,7 @@ public class Crouch_Trigger : MonoBehaviour {
 				// the crouch button. Clearing isFirstLevel keeps this from happening again.
 				if (isFirstLevel) {
 					GameManager.AllowMovement = false;
-					GameManager.ChangeFoucs (GameManager.UC.Btn_Crouch);
+					GameManager.ChangeFocus (GameManager.UC.Btn_Crouch);
 					isFirstLevel = false;
 				}
 				GameManager.Txt_Crouch (true);

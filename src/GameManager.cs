@@ -138,7 +138,7 @@ public class GameManager : MonoBehaviour
         UC.Txt_Money.text = TotalMoney + " $";
     }
 
-    public static void ChangeFoucs(GameObject Obj)
+    public static void ChangeFocus(GameObject Obj)
     {
         UC.FocusPanel.SetActive(true);
         // Reparenting under the focus panel draws the object above the blocking panel.

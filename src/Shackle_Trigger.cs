@@ -16,7 +16,7 @@ public class Shackle_Trigger : MonoBehaviour
             if (SceneManager.GetActiveScene().name == "Level_1" && isFirstLevel)
             {
                 GameManager.AllowMovement = false;
-                GameManager.ChangeFoucs(GameManager.UC.Btn_Shackle);
+                GameManager.ChangeFocus(GameManager.UC.Btn_Shackle);
             }
             GameManager.Txt_Shackle(true);
             GameManager.ShackleButton(true);

@@ -16,7 +16,7 @@ public class Stealth_Trigger : MonoBehaviour
             if (SceneManager.GetActiveScene().name == "Level_1" && isFirstLevel)
             {
                 GameManager.AllowMovement = false;
-                GameManager.ChangeFoucs(GameManager.UC.Btn_Stealth);
+                GameManager.ChangeFocus(GameManager.UC.Btn_Stealth);
             }
             GameManager.Txt_Sneak(true);
             GameManager.StealthButton(true);
