@@ -16,17 +16,17 @@ public class AI_VehicleSpeed : MonoBehaviour {
     Vehicle_Functions v_Func;
     int Speed_Factor;
     CarController AI_Controller, Player_Controller;
-    float Orignal_Speed;
+    float Original_Speed;
     public bool Match_Speed;
-    float Player_Orignal_Speed;
+    float Player_Original_Speed;
 
     #endregion
 
     // Use this for initialization
     void Start () {
         v_Func = transform.parent.GetComponent<Vehicle_Functions>();
-        //Get the Orignal Speed of the AI Car
-        Orignal_Speed = v_Func.CurrentMaxSpeed;
+        //Get the Original Speed of the AI Car
+        Original_Speed = v_Func.CurrentMaxSpeed;
 	}
 	
     void FixedUpdate()
@@ -59,15 +59,15 @@ public class AI_VehicleSpeed : MonoBehaviour {
     //This coroutine will increase AI cars Speed, then wait for a certain amount of time and change the Speed again
     public IEnumerator IncreaseSpeed()
     {
-        //Increase the Orignal Speed by 10
-        v_Func.ChangeSpeed(Player_Orignal_Speed + 10);
+        //Increase the Original Speed by 10
+        v_Func.ChangeSpeed(Player_Original_Speed + 10);
 
         // Random.Range with int arguments excludes the upper bound, so the wait is 3 to 6 whole
         // seconds.
         yield return new WaitForSeconds(Random.Range(3,7));
 
         //Then drop below the player's speed by 10
-        v_Func.ChangeSpeed(Player_Orignal_Speed - 10);
+        v_Func.ChangeSpeed(Player_Original_Speed - 10);
         yield return new WaitForSeconds(Random.Range(3, 7));
 
         //Restart the Random_Speed Coroutine
@@ -77,13 +77,13 @@ public class AI_VehicleSpeed : MonoBehaviour {
     //This coroutine will decrease AI cars Speed, then wait for a certain amount of time and change the Speed again accordingly
     public IEnumerator DecreaseSpeed()
     {
-        //Decrease the Orignal Speed by 10
-        v_Func.ChangeSpeed(Player_Orignal_Speed -10);
+        //Decrease the Original Speed by 10
+        v_Func.ChangeSpeed(Player_Original_Speed -10);
 
         yield return new WaitForSeconds(Random.Range(3, 7));
 
         //Then rise above the player's speed by 10
-        v_Func.ChangeSpeed(Player_Orignal_Speed + 10);
+        v_Func.ChangeSpeed(Player_Original_Speed + 10);
         yield return new WaitForSeconds(Random.Range(3, 7));
 
         //Restart the Random_Speed Coroutine
@@ -101,10 +101,10 @@ public class AI_VehicleSpeed : MonoBehaviour {
         {
             //Create reference to player, get its orignal speed and assign that to ai car
             Player_Controller = col.gameObject.GetComponent<CarController>();
-            Player_Orignal_Speed = Player_Controller.MaximumSpeed;
-            // Player_Orignal_Speed stays at 0 until the player's car has entered once. With 0, the
+            Player_Original_Speed = Player_Controller.MaximumSpeed;
+            // Player_Original_Speed stays at 0 until the player's car has entered once. With 0, the
             // changes would give -10 and +10.
-            v_Func.ChangeSpeed(Player_Orignal_Speed);
+            v_Func.ChangeSpeed(Player_Original_Speed);
             StopAllCoroutines();
             
             //Start the Coroutine that will change speed based on random chances
@@ -118,7 +118,7 @@ public class AI_VehicleSpeed : MonoBehaviour {
         if (col.gameObject.tag == "Player_Car")
         {
             StopAllCoroutines();
-            v_Func.ChangeSpeed(Player_Orignal_Speed);
+            v_Func.ChangeSpeed(Player_Original_Speed);
         }
     }
 
