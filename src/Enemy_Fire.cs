@@ -71,7 +71,7 @@ public class Enemy_Fire : MonoBehaviour
         {
             if (Tags.Contains(R_Hit.collider.gameObject.tag))
             {
-                GameObject B = Instantiate(Bullet, R_Hit.point, Quaternion.identity) as GameObject;
+                Instantiate(Bullet, R_Hit.point, Quaternion.identity);
             }
         }
     }

@@ -38,7 +38,7 @@ public class HomeButtonControllers : MonoBehaviour {
 	void Update ()
 	{
 		if (bartrue) {
-			AsyncProgress.text = ((int)(async.progress * 100)) + "%".ToString ();
+			AsyncProgress.text = ((int)(async.progress * 100)) + "%";
 			LoadImage.fillAmount = async.progress;
 		}
 	}

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 public class Privacy_Policy : MonoBehaviour {
 	
-	public Privacy_Policy() {
-	}
 	/// <summary>
 	/// Opens the same page as HomeButtonControllers.Policy_Btn, but plays no click sound.
 	/// </summary>

@@ -147,7 +147,7 @@ public class UIController : MonoBehaviour {
         Time.timeScale = 1f;
         bartrue = true;
         Level_Load.SetActive(true);
-        StartCoroutine("LoadScene", SceneManager.GetActiveScene().name.ToString());
+        StartCoroutine("LoadScene", SceneManager.GetActiveScene().name);
     }
     public void Btn_Next()
     {
