@@ -99,7 +99,7 @@ public class AI_VehicleSpeed : MonoBehaviour {
     {
         if(col.gameObject.tag == "Player_Car")
         {
-            //Create reference to player, get its orignal speed and assign that to ai car
+            //Create reference to player, get its original speed and assign that to ai car
             Player_Controller = col.gameObject.GetComponent<CarController>();
             Player_Original_Speed = Player_Controller.MaximumSpeed;
             // Player_Original_Speed stays at 0 until the player's car has entered once. With 0, the
